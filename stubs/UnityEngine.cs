@@ -89,7 +89,7 @@ namespace UnityEngine
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
-		internal N.Vector3 n => new N.Vector3(x, y, z);
+		internal N.Vector3 numerics => new N.Vector3(x, y, z);
 		internal static Vector3 From(N.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
 	}
 
@@ -203,13 +203,13 @@ namespace UnityEngine
 		public Vector3 forward = new Vector3(0, 0, 1);
 
 		public void Translate(float x, float y, float z) => position += new Vector3(x, y, z);
-		public void LookAt(Vector3 point) => forward = Vector3.From(N.Vector3.Normalize(point.n - position.n));
+		public void LookAt(Vector3 point) => forward = Vector3.From(N.Vector3.Normalize(point.numerics - position.numerics));
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
-			var rotation = N.Quaternion.CreateFromAxisAngle(N.Vector3.Normalize(axis.n), angle * MathF.PI / 180);
-			position = Vector3.From(N.Vector3.Transform(position.n - point.n, rotation) + point.n);
-			forward = Vector3.From(N.Vector3.Transform(forward.n, rotation));
+			var rotation = N.Quaternion.CreateFromAxisAngle(N.Vector3.Normalize(axis.numerics), angle * MathF.PI / 180);
+			position = Vector3.From(N.Vector3.Transform(position.numerics - point.numerics, rotation) + point.numerics);
+			forward = Vector3.From(N.Vector3.Transform(forward.numerics, rotation));
 		}
 	}
 
