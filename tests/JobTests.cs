@@ -36,6 +36,7 @@ public class JobTests
 			["/s.txt"] = Encoding.UTF8.GetBytes(url + "p.png&https://promo.test/splash"),
 			["/e.txt"] = Encoding.UTF8.GetBytes(url + "p.png&https://promo.test/exit"),
 			["/p.png"] = png,
+			["/broken.txt"] = Encoding.UTF8.GetBytes(url + "missing.png&https://promo.test/broken"),
 		};
 		var http = new HttpListener();
 		http.Prefixes.Add(url);
@@ -55,10 +56,10 @@ public class JobTests
 		return url;
 	}
 
-	static void Start(string scene, bool served = true)
+	static void Start(string scene, string splash = "s.txt", string exit = "e.txt")
 	{
-		Environment.SetEnvironmentVariable("SPLASH_URL", Server + (served ? "s.txt" : "missing"));
-		Environment.SetEnvironmentVariable("EXIT_URL", Server + (served ? "e.txt" : "missing"));
+		Environment.SetEnvironmentVariable("SPLASH_URL", Server + splash);
+		Environment.SetEnvironmentVariable("EXIT_URL", Server + exit);
 		Scenes.Start(scene);
 	}
 
@@ -109,13 +110,16 @@ public class JobTests
 		Assert.Equal(new[] { "OpenURL " + link }, Printed());
 	}
 
-	[Fact]
-	public void APromoThatFailsToLoadLeavesNoImageAndAClickOpensTheOfflineUrl()
+	[Theory]
+	[InlineData("missing.txt")]
+	[InlineData("broken.txt")]
+	public void APromoThatFailsToLoadLeavesNoImageAndAClickOpensTheOfflineUrl(string promo)
 	{
-		Start("Splash", false);
-		Run("wait 3", "click OnSplashClick");
+		Start("Splash", promo, promo);
+		Run("wait 185", "click OnSplashClick");
 		Assert.Null(PromoImage());
-		Start("exit_ad", false);
+		Assert.Null(Find("Ad").GetComponent<Image>().sprite);
+		Start("exit_ad", promo, promo);
 		Run("wait 3", "click OnExitClick");
 		Assert.Null(PromoImage());
 		Assert.Equal(new[] { "OpenURL " + Constant.OFFLINE_SPLASH_URL, "OpenURL " + Constant.OFFLINE_EXIT_URL }, Printed());
@@ -230,7 +234,7 @@ public class JobTests
 		return Find("Runner").GetComponent<Platform>();
 	}
 
-	static float ToTheEndOfASegmentOfAnotherKind(Platform platform)
+	static void UntilTheNextKindRepeats(Platform platform, bool repeats)
 	{
 		int kind, segment;
 		do
@@ -238,7 +242,12 @@ public class JobTests
 			kind = platform.Next_Platform_Number;
 			segment = platform.iCurrent_Platform_Num;
 			RunUntil(() => platform.iCurrent_Platform_Num > segment);
-		} while (platform.Next_Platform_Number == kind);
+		} while ((platform.Next_Platform_Number == kind) != repeats);
+	}
+
+	static float ToTheEndOfASegmentOfAnotherKind(Platform platform)
+	{
+		UntilTheNextKindRepeats(platform, false);
 		float next = platform.Next_Platform.transform.position.z;
 		RunUntil(() => platform.transform.position.z > next + 50);
 		return next;
@@ -281,6 +290,25 @@ public class JobTests
 	}
 
 	[Fact]
+	public void AnEmptySegmentFollowedByOneOfTheSameKindKeepsItsObstaclesAway()
+	{
+		Platform platform;
+		int[] shown;
+		int kind;
+		do
+		{
+			platform = StartRun();
+			shown = Field<int[]>(platform.GetComponent<Opponent>(), "Platform_Opp_Show");
+			RunUntil(() => platform.iCurrent_Platform_Num == 2);
+			kind = platform.Next_Platform_Number;
+			if (shown[kind] == 0)
+				RunUntil(() => platform.iCurrent_Platform_Num == 3);
+		} while (shown[kind] != 0 || platform.Next_Platform_Number != kind);
+		Run("wait 1");
+		Assert.Equal(new[] { -1000f, -1000f, -1000f, -1000f }, Zs("Opponent", "Sopponent"));
+	}
+
+	[Fact]
 	public void CoinsStandOnTheNextSegmentAndThoseLeftBehindMoveOn()
 	{
 		var platform = StartRun();
@@ -289,5 +317,16 @@ public class JobTests
 		Assert.Equal(On(platform, positions[platform.Next_Platform_Number]), Zs("Coin"));
 		float next = ToTheEndOfASegmentOfAnotherKind(platform);
 		Assert.Equal(On(platform, positions[platform.Next_Platform_Number]), Zs("Coin").Where(z => z >= next));
+	}
+
+	[Fact]
+	public void CoinsLeftBehindWaitWhileTheNextSegmentIsOfTheSameKind()
+	{
+		var platform = StartRun();
+		RunUntil(() => platform.iCurrent_Platform_Num == 2);
+		UntilTheNextKindRepeats(platform, true);
+		float end = platform.Next_Platform.transform.position.z;
+		RunUntil(() => platform.transform.position.z > end);
+		Assert.Equal(2, Zs("Coin").Count(z => z < end));
 	}
 }

@@ -61,7 +61,7 @@ public class Coins : MonoBehaviour {
 			}
 		}
 		print (Platform_Opp_Show_Counter[pno] + "  =pno ");
-		for(int a=0;a<2;a++)	
+		for(int a=0;a<2 && Platform_Opp_Show_Counter[pno]<2;a++)	
 		{
 			if(Obstacle[a]!=null)
 			{

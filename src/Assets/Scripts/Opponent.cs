@@ -126,7 +126,7 @@ public class Opponent : MonoBehaviour {
 		print (Platform_Opp_Show_Counter[pno] + "  =pno ");
 		for(int a=0;a<4;a++)	
 		{
-            if (Obstacle[a].transform.position.z < mPlayer.transform.position.z - 100 && Platform_Opp_Show_Counter[pno]!=Platform_Opp_Show[pno])
+            if (Obstacle[a].transform.position.z < mPlayer.transform.position.z - 100 && Platform_Opp_Show_Counter[pno]<Platform_Opp_Show[pno])
 			{
 				Destroy(Obstacle[a]);
 				InIt_Position_Opp(a,mPlatform.Next_Platform.gameObject.transform.position.z+Opp_Position[pno][Platform_Opp_Show_Counter[pno]],pno);

@@ -31,7 +31,8 @@ public class ReadText : MonoBehaviour {
 			yield return www;
 			
 			Debug.Log(www.text);
-			mImg=Sprite.Create (www.texture , new Rect (0f, 0f, www.texture.width, www.texture.height), new Vector2 (0f, 0f));
+			if(www.error==null)
+				mImg=Sprite.Create (www.texture , new Rect (0f, 0f, www.texture.width, www.texture.height), new Vector2 (0f, 0f));
 		}
 	}
 
