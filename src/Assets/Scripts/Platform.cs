@@ -26,8 +26,8 @@ public class Platform : MonoBehaviour {
 	void Start () {
         mPlayer = gameObject.GetComponent<Player>();
 		mList.Clear ();
-		for (int a = 0; a < 3; a++) {
-			for (int x = 0; x < 8; x++) {
+		for (int a = 0; a < Row; a++) {
+			for (int x = 0; x < col; x++) {
 				if(a==0)
 				{
 					Platform_Prefb [a][x] = Jungle_Platform [x];
