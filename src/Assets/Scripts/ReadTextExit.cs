@@ -14,9 +14,7 @@ public class ReadTextExit : MonoBehaviour {
 			Debug.Log("Error .. "+w.error);
 		else
 		{
-			string a=w.text;
-			
-			splitString=a.Split('&');
+			splitString=w.text.Split('&');
 			
 			StartCoroutine(LoadImageFromURL (splitString[0]));
 		}
