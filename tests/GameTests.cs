@@ -13,14 +13,15 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
 	static readonly string Server = Serve();
 	readonly StringWriter mOut = new StringWriter();
 
-	public JobTests()
+	public GameTests()
 	{
 		Console.SetOut(mOut);
+		Run("tilt 0");
 	}
 
 	static string Serve()
